@@ -1,0 +1,9 @@
+using System.Collections.Specialized;
+
+namespace Telrivio.ActivePublisher
+{     
+    public interface SettingsProvider
+    {
+        NameValueCollection Settings { get; set; }
+    }
+}
