@@ -1,0 +1,6 @@
+namespace Telrivio.Common.CLI
+{
+    public class OptionSet : Mono.Options.OptionSet
+    {
+    }
+}
