@@ -54,8 +54,8 @@ namespace Telrivio.Common.Crypto
             var data = Convert.FromBase64String(base64Data);
             using (var aes = CreateAes(key))
             {
-                aes.IV = data.Take(aes.BlockSize / 8).ToArray();
-                var ivLength = aes.IV.Length;
+                var ivLength = aes.BlockSize / 8;
+                aes.IV = data.Take(ivLength).ToArray();
                 return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(data, ivLength, data.Length - ivLength));
             }
         }
