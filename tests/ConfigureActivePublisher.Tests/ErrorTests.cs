@@ -38,6 +38,7 @@ namespace ConfigureActivePublisher.Tests
         [InlineData("Unable to parse arguments", "-r")]
         [InlineData("No repository was specified", "-u", "admin\\secret", "-r", "")]
         [InlineData("No administrator user name was specified", "-u", "\\secret", "-r", "Rep")]
+        [InlineData("Action: Set", "-r", "Rep")]
         public void SetRefusesWhatItCannotWrite(string message, params string[] args)
         {
             var before = File.ReadAllText(folder.ConfigFile);
@@ -45,6 +46,7 @@ namespace ConfigureActivePublisher.Tests
 
             Assert.Equal(1, result.Item1);
             Assert.Contains(message, result.Item2);
+            Assert.DoesNotContain("Exception", result.Item2);
             Assert.Equal(before, File.ReadAllText(folder.ConfigFile));
         }
     }

@@ -10,9 +10,13 @@ namespace ConfigureActivePublisher.Tests
     {
         private ServiceFolder folder = new ServiceFolder();
 
-        [Fact]
-        public void SetWritesRepositoryUserAndEncryptedPassword()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SetWritesRepositoryUserAndEncryptedPassword(bool nested)
         {
+            if (nested)
+                folder.NestConfigFile();
             var result = folder.Run("set", "-u", "admin\\secret", "-r", "Rep 1");
 
             Assert.Equal(0, result.Item1);

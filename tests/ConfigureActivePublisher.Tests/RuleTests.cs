@@ -67,9 +67,13 @@ namespace ConfigureActivePublisher.Tests
             Assert.Equal(new[] { "Alpha", "Rep 2", "Zeta" }, new RepositoryEditor().GetStandardValues(null).Cast<string>());
         }
 
-        [Fact]
-        public void AddKeyAddsANewKeyAndRefusesAnExistingOne()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AddKeyAddsANewKeyAndRefusesAnExistingOne(bool nested)
         {
+            if (nested)
+                folder.NestConfigFile();
             var provider = new XmlSettingsProvider(folder.ConfigFile);
             provider.AddKey("log level", "2");
 

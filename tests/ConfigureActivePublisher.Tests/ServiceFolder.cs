@@ -25,23 +25,30 @@ namespace ConfigureActivePublisher.Tests
             File.WriteAllText(ConfigFile, "<appSettings><add key=\"data source\" value=\"\" /><add key=\"admin username\" value=\"\" /><add key=\"admin password\" value=\"\" /></appSettings>");
         }
 
+        // Puts the appSettings of the config file inside a root configuration element
+        public void NestConfigFile()
+        {
+            File.WriteAllText(ConfigFile, "<configuration>" + File.ReadAllText(ConfigFile) + "</configuration>");
+        }
+
         public ActivePublisherConfigFile Read()
         {
             return new ActivePublisherConfigFile(new XmlSettingsProvider(ConfigFile));
         }
 
-        // Starts the exe under mono and returns its exit code and output
+        // Starts the exe under mono and returns its exit code and output, errors last
         public Tuple<int, string> Run(params string[] args)
         {
             var start = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + string.Join("\" \"", args) + "\"");
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
             start.StandardOutputEncoding = Encoding.UTF8;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["LANG"] = "C.UTF-8";
             using (var process = Process.Start(start))
             {
-                var output = process.StandardOutput.ReadToEnd();
+                var output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
                 process.WaitForExit();
                 return Tuple.Create(process.ExitCode, output);
             }

@@ -35,7 +35,7 @@ namespace ConfigureActivePublisher.CLI
         public override bool Do()
         {
             WriteHeadingInformation();
-            var userStrings = userString.Split('\\');
+            var userStrings = (userString ?? string.Empty).Split('\\');
             if (userStrings.Length == 2)
             {
                 var userName = userStrings[0];

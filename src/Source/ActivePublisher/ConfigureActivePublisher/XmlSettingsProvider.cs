@@ -30,7 +30,7 @@ namespace Telrivio.ActivePublisher
             XmlDocument doc = appSettings.OwnerDocument;
             foreach (var key in settings.AllKeys)
             {
-                XmlNode node = appSettings.SelectSingleNode("/appSettings/add[@key='" + key + "']");
+                XmlNode node = appSettings.SelectSingleNode("add[@key='" + key + "']");
                 if (node != null)
                     node.Attributes["value"].Value = settings[key];
             }
@@ -40,7 +40,7 @@ namespace Telrivio.ActivePublisher
         public void AddKey(string key, string value)
         {
             XmlDocument doc = appSettings.OwnerDocument;
-            XmlNode node = appSettings.SelectSingleNode("/appSettings/add[@key='" + key + "']");
+            XmlNode node = appSettings.SelectSingleNode("add[@key='" + key + "']");
             if (string.IsNullOrEmpty(key))
                 throw new System.ApplicationException("No key name provided");
             if (node == null)
