@@ -101,9 +101,9 @@ namespace ConfigureActivePublisher.CLI
 
         private bool TryParseUserstring(string userstring)
         {
-            if (!string.IsNullOrEmpty(userString))
+            if (!string.IsNullOrEmpty(userstring))
             {
-                if (userString.Split('\\').Length == 2)
+                if (userstring.Split('\\').Length == 2)
                 {
                     return true;
                 }
