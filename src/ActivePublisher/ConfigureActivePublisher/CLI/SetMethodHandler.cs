@@ -73,7 +73,7 @@ namespace ConfigureActivePublisher.CLI
 
             try
             {                
-                List<string> uncountedArguments = optionSet.Parse(args);
+                List<string> unrecognisedArguments = optionSet.Parse(args);
                 bool parseSucceded = true;
                 if (repositoryName == null)
                 {
@@ -89,7 +89,7 @@ namespace ConfigureActivePublisher.CLI
                     }
                 }
                 
-                cliManager.WriteUnrecognisedArguments(outputManager, uncountedArguments);
+                cliManager.WriteUnrecognisedArguments(outputManager, unrecognisedArguments);
                 return parseSucceded;
             }            
             catch

@@ -25,13 +25,13 @@ namespace Telrivio.Common.CLI
 
         public override bool ParseArguments(IEnumerable<string> args)
         {
-            List<string> uncountedArguments = CustomOptionSet.Parse(args);
-            if (uncountedArguments.Count > 0)
+            List<string> unrecognisedArguments = CustomOptionSet.Parse(args);
+            if (unrecognisedArguments.Count > 0)
             {
-                methodName = uncountedArguments[0];
-                uncountedArguments.RemoveAt(0);
+                methodName = unrecognisedArguments[0];
+                unrecognisedArguments.RemoveAt(0);
             }
-            cliManager.WriteUnrecognisedArguments(outputManager, uncountedArguments);
+            cliManager.WriteUnrecognisedArguments(outputManager, unrecognisedArguments);
             return true;
         }
 

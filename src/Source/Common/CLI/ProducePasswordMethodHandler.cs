@@ -28,8 +28,8 @@ namespace Telrivio.Common.CLI
         {
             try
             {
-                List<string> uncountedArguments = CustomOptionSet.Parse(args);
-                cliManager.WriteUnrecognisedArguments(outputManager, uncountedArguments);
+                List<string> unrecognisedArguments = CustomOptionSet.Parse(args);
+                cliManager.WriteUnrecognisedArguments(outputManager, unrecognisedArguments);
                 if (password == null)
                 {
                     outputManager.WriteLine("Argument Error: No password has been specified.");
